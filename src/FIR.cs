@@ -29,7 +29,7 @@ namespace SimpleFIRFilter
 
         public FIR(double[] coefficients)
         {
-            if (coefficients != null)
+            if (coefficients != null && coefficients.Length > 0)
             {
                 m_coefficients = coefficients;
             }
@@ -52,8 +52,6 @@ namespace SimpleFIRFilter
             // Add new value.
             //
             int z_index = m_z_index;
-            // The history buffer is as long as the coefficient array, so an empty coefficient
-            // array makes this modulo divide by zero.
             m_z_index = (m_z_index + 1) % m_z.Length;
             m_z[z_index] = input;
 
@@ -64,7 +62,7 @@ namespace SimpleFIRFilter
             for (int i = 0; i < m_coefficients.Length; i++)
             {
                 output += m_z[z_index] * m_coefficients[i];
-                z_index = (z_index + 1) % m_z.Length;
+                z_index = (z_index + m_z.Length - 1) % m_z.Length;
             }
 
             //
